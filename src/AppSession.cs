@@ -2,6 +2,8 @@ using Newtonsoft.Json;
 using Obsalin.Shared;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
 
 namespace Obsalin
 {
@@ -32,6 +34,18 @@ namespace Obsalin
         public int JmlUpdate { get; set; }
         public int JmlIgnored { get; set; }
         public DateTime LastUpdate { get; set; }
+        public string MachineName { get; set; }
+        public int ToolId { get; set; }
+        public string Account { get; set; }
+        public string ToolCode { get; set; }
+        public string ToolName { get; set; }
+        public string OpenedAt { get; set; }
+
+        /// <summary>Targets are left from an earlier run.</summary>
+        [JsonIgnore]
+        public bool IsContinue => Targets.Count > 0;
+
+        private string PathSession => Path.Combine(App.PathSessions, $"{ToolId}_{Account}.json");
 
         public AppSession(string code, string name, AppSettings cfg)
         {
@@ -71,6 +85,30 @@ namespace Obsalin
             Results = results;
             Logs = logs;
             LastUpdate = DateTime.UtcNow;
+        }
+
+        /// <summary>
+        /// Takes the settings and the remaining targets of the saved session, when there is one.
+        /// </summary>
+        public void LoadSetting()
+        {
+            if (!File.Exists(PathSession)) return;
+            var saved = JsonConvert.DeserializeObject<AppSession>(File.ReadAllText(PathSession));
+            Cfg = saved.Cfg;
+            Targets = saved.Targets;
+        }
+
+        /// <summary>
+        /// Sets the tool, then writes the session file when asked to; says whether it was written.
+        /// </summary>
+        public Task<bool> SetupAsync(int toolId, string toolName, bool save)
+        {
+            ToolId = toolId;
+            ToolName = toolName;
+            if (!save) return Task.FromResult(false);
+            Directory.CreateDirectory(App.PathSessions);
+            File.WriteAllText(PathSession, JsonConvert.SerializeObject(this, Formatting.Indented));
+            return Task.FromResult(true);
         }
     }
 }

@@ -1,6 +1,4 @@
 using Newtonsoft.Json.Linq;
-using Obsalin.Properties;
-using Serenity;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;
@@ -9,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using System.Windows.Forms;
 using WebView2.DevTools.Dom;
 
 namespace Obsalin
@@ -72,9 +69,9 @@ namespace Obsalin
 					items = (await webView.GetDocument()).MySelect("ul.mtb-ul>li");
 					if (items.Length == 0)
 					{
-						// An empty list queries again by calling itself; only an exception waits 3
-						// seconds before retrying.
-						return await GetList();
+						// An empty list is queried again after 3 seconds, as after an exception.
+						await Task.Delay(3000);
+						continue;
 					}
 					break;
 				}
@@ -119,7 +116,7 @@ namespace Obsalin
 				}
 				// With fewer than 5 entries under t7, the item is scrolled into view again and
 				// fetched once more; if still short, it is skipped.
-				if (json["t7"].Count() < 5)
+				if ((json["t7"]?.Count() ?? 0) < 5)
 				{
 					await Task.Delay(300);
 					x.ScrollIntoView(new Options

@@ -11,7 +11,7 @@ namespace Obsalin
 {
     public partial class FrmSyviTia : FrmWithCallBack
     {
-        public async Task Start()
+        public async Task StartDetail()
         {
             int lastProcess = 0;
             Session.LastProcess = "";

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Web.WebView2.Core;
 using System.Security.Cryptography;
-using SunnyUI;
 using Newtonsoft.Json.Linq;
 using Obsalin;
 using Microsoft.Web.WebView2.WinForms;
@@ -15,8 +14,6 @@ using AngleSharp.Dom;
 using Newtonsoft.Json;
 
 using WebView2.DevTools.Dom;
-using Z.ExtensionMethods;
-using Microsoft.Web.WebView2.DevToolsProtocolExtension;
 using System.Reflection.Emit;
 
 using Mapster;

@@ -1,5 +1,4 @@
 using Microsoft.CSharp.RuntimeBinder;
-using Serenity;
 using Sunny.UI;
 using System;
 using System.Collections.Generic;
@@ -11,11 +10,9 @@ using System.Windows.Forms;
 
 namespace Obsalin
 {
-    [ComVisible(true)]
-    [ClassInterface(ClassInterfaceType.AutoDual)]
     public partial class FrmSyviTia : FrmWithCallBack
     {
-        private async void BtnProses_Click(object sender, EventArgs e)
+        private async void PrepareScrape(object sender, EventArgs e)
         {
             int currLine = 0;
             try

@@ -18,7 +18,7 @@ namespace Obsalin
     public partial class FrmSyviTia : FrmWithCallBack
     {
         public Account Account;
-        public object FrmMenu;
+        public dynamic FrmMenu;
 
         public int ToolId = 228;
         public string ToolCode = "";
@@ -77,6 +77,9 @@ namespace Obsalin
             Account = account;
             FrmMenu = frmMenu;
             InitializeComponent();
+            Session = new AppSession(account.Code, account.Id, new AppSettings());
+            BaseConfig<FormTranslation>.Current.LoadFromFile(PathConfig.PathConfig);
+            TranslateForm();
         }
 
         private void BtnProses_Click(object sender, EventArgs e)
@@ -94,6 +97,7 @@ namespace Obsalin
         private void BtnContinue_Click(object sender, EventArgs e)
         {
             Invoke(new Action(UpdateControlStates));
+            _ = StartDetail();
         }
 
         private async void BtnAddList_Click(object sender, EventArgs e)
@@ -273,6 +277,7 @@ namespace Obsalin
         {
             try
             {
+                Driver = Browser.Driver;
                 await Driver.EnablePage();
                 Invoke(new Action(() =>
                 {
@@ -413,6 +418,7 @@ namespace Obsalin
                 else
                 {
                     Driver.NavigateToAndDynamicRedirectionHandlingAsync(Browser.WebView.Source.AbsoluteUri);
+                    ScrollAndNextPage();
                 }
                 await Task.Delay(3000);
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Z.ExtensionMethods;
 using Sunny.UI;
 
 namespace Obsalin
