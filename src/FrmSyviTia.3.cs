@@ -39,7 +39,7 @@ namespace Obsalin
                         var data = target.Adapt<Lead>();  // Mapping LeadTarget to Lead 
                         processed += 1;
                         url = data.Url;
-                        AddLog(string.Format(Module1.SERT("{0}|{1} - {2}/{3} - {4}", 702075546), BaseConfig<CT>.Current.GetDetail, processed, total, data.Name), Module1.SERT("锈锯锧键", 640324929), true);
+                        AddLog(string.Format(Module1.SERT("{0}|{1} - {2}/{3} - {4}", 702075546), lastProcess, BaseConfig<CT>.Current.GetDetail, processed, total, data.Name), Module1.SERT("锈锯锧键", 640324929), true);
 
 
                         await Browser.NavigateAndWaitAsync(data.Url, 30000);
@@ -74,7 +74,7 @@ namespace Obsalin
                         lastProcess = 8;
                         if (string.IsNullOrEmpty(userLink))
                         {
-                            AddLog(string.Format(Module1.SERT("{0}|{1} - {2} - {3}", 1261353856), lastProcess, data.Url, BaseConfig<CT>.Current.LinkToUserNotFound), Module1.SERT("\uF17A\uF14D\uF14D\uF150\uF14D", 902754623), true);
+                            AddLog(string.Format(Module1.SERT("{0}|{1} - {2} - {3}", 1261353856), lastProcess, data.Url, BaseConfig<CT>.Current.LinkToUserNotFound, data.Name), Module1.SERT("\uF17A\uF14D\uF14D\uF150\uF14D", 902754623), true);
                             Session.Targets.RemoveAll(x => x.Url == data.Url);
                             break;
                         }
@@ -186,12 +186,12 @@ namespace Obsalin
                 }
                 lastProcess = 23;
 
-                StopScrape();
                 timerSaveSetting.Enabled = false;
 
                 Session.LastProcess = "";
                 Session.LastUpdate = DateTime.Now;
                 SaveSession(false);
+                StopScrape();
 
                 lastProcess = 24;
                 int timeoutMs = 10000;
@@ -215,7 +215,7 @@ namespace Obsalin
             catch
                 (Exception e)
             {
-                var msg = string.Format(Module1.SERT("{0}|{1}, Message:{2}", 491185801), lastProcess, e.Message);
+                var msg = string.Format(Module1.SERT("{0}|{1}, Message:{2}", 491185801), lastProcess, url, e.Message);
                 AddLog(msg, Module1.SERT("不是消耗的是创造", 1508711675), true);
             }
         }
