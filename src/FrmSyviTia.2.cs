@@ -30,6 +30,7 @@ namespace Obsalin
 			BtnOtherOptions.Text = ct.OtherOptions;
 			BtnActions.Text = ct.Actions;
 			MnClearCache.Text = ct.ClearCache;
+			MnSettings.Text = ct.Settings;
 			MnTest.Text = ct.Test;
 			TabProcess.Text = ct.Process;
 			TabResult.Text = ct.Results;
