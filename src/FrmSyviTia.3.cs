@@ -169,7 +169,7 @@ namespace Obsalin
                         lastProcess = 19;
                         Session.Targets.RemoveAll(x => x.Url == data.Url);
                         Result.AddData(data);
-                        Session.LastUpdate = DateTime.Now;
+                        Session.LastUpdate = DateTime.UtcNow;
                         SaveSession(false);
                         FrmMenu.ModeScrape(Account, Result.Datas.Count.ToString());
                         lastProcess = 20;
@@ -189,7 +189,7 @@ namespace Obsalin
                 timerSaveSetting.Enabled = false;
 
                 Session.LastProcess = "";
-                Session.LastUpdate = DateTime.Now;
+                Session.LastUpdate = DateTime.UtcNow;
                 SaveSession(false);
                 StopScrape();
 
@@ -207,7 +207,7 @@ namespace Obsalin
                 }
 
                 lastProcess = 25;
-                Browser.WebView.CoreWebView2.Navigate(url);
+                if (!string.IsNullOrEmpty(url)) Browser.WebView.CoreWebView2.Navigate(url);
                 string msg = BaseConfig<CT>.Current.Completed.Replace(Module1.SERT("末史", 1549732822), ToolName);
                 AddLog(msg, Module1.SERT("加劇劏劆", 1577341673), true);
                 ShowSuccessDialog(msg, true);

@@ -69,7 +69,7 @@ namespace Obsalin
                 currLine = 5;
                 timerSaveSetting.Enabled = true;
                 timerSaveToDb.Enabled = true;
-                Session.LastUpdate = DateTime.Now;
+                Session.LastUpdate = DateTime.UtcNow;
                 SaveSession(false);
                 currLine = 6;
                 await Browser.InitDriver("");
@@ -77,6 +77,7 @@ namespace Obsalin
             catch (Exception ex)
             {
                 AddLog(string.Format(Module1.SERT("", 1958758770), (object)currLine, (object)ex.Message), Module1.SERT("蝷蝀蝀蝝蝀", 391022386), true);
+                StopScrape();
             }
         }
         private async void FrmSyviTia_HandleCreated(object sender, EventArgs e)

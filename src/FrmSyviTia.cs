@@ -286,8 +286,10 @@ namespace Obsalin
                     Progres.Value = 100;
                 }));
             }
-            catch
+            catch (Exception ex)
             {
+                Driver = null;
+                AddLog(ex.Message, "Err");
             }
             finally
             {
@@ -405,7 +407,7 @@ namespace Obsalin
             {
                 timerSaveSetting.Start();
                 timerSaveToDb.Start();
-                timerSaveSetting.Elapsed += OnTimerSaveToDb;
+                timerSaveSetting.Elapsed += delegate { SaveSession(); };
                 timerSaveToDb.Elapsed += OnTimerSaveToDb;
             }
 
@@ -507,7 +509,7 @@ namespace Obsalin
             }
 
             var listKeyword = await ProspectLabel.SelectForItemList();
-            Invoke(new System.Action(async () =>
+            await (Task)Invoke(new Func<Task>(async () =>
             {
                 SaveToList.BeginUpdate();
                 SaveToList.Nodes.Clear();
@@ -608,6 +610,7 @@ namespace Obsalin
             Log = new AxLog(TabLogs);
             Result = new AxScrape(TabResult);
             Result.RaiseOpenUrl += OnResultOpenUrl;
+            SetupBrowser();
 
             if (Session.IsContinue)
             {
@@ -632,8 +635,6 @@ namespace Obsalin
             {
                 AddLog("result is null.");
             }
-
-            SetupBrowser();
         }
 
         public void Stop()
@@ -642,6 +643,7 @@ namespace Obsalin
             Log?.Stop();
             Result?.Stop();
             Driver?.DisposeAsync();
+            Driver = null;
             Browser?.DisposeBrowser();
         }
 

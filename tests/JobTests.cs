@@ -78,6 +78,14 @@ namespace Tests
         public void StartScrapesTheListingAndTheKeywordPagesIntoResultsAndTheStore()
         {
             var tool = OpenReady();
+            var browser = Get<AxBrowser>(tool, "Browser");
+            // On a page without the listing, the list is waited for, and read once the listing is back.
+            Do(() => browser.NavigateAndWaitAsync(Site + "item/4", 5000)).Wait();
+            var list = Do(() => tool.GetList());
+            Assert.False(Do(() => list.IsCompleted));
+            Do(() => browser.NavigateAndWaitAsync(Site, 5000)).Wait();
+            Until(() => list.IsCompleted);
+            Assert.Equal(12, list.Result.Count);
             BaseConfig<FormTranslation>.Current.LstKeyword.Add(new ProspectKeyword { Category = "cars", JenisProspect = "business", Keyword = "toyota" });
             var before = Service.LstDataToGrid.Count;
             Call(tool, "BtnProses_Click", null, null);
