@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Mapster;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using WebView2.DevTools.Dom;
@@ -15,8 +14,6 @@ namespace Obsalin
         public static bool IsListNullOrEmpty<T>(this IEnumerable<T> list) => list == null || !list.Any();
 
         public static bool AnyData<T>(this IEnumerable<T> list) => !list.IsListNullOrEmpty();
-
-        public static TDest Mapster<TSource, TDest>(this TSource source) => source.Adapt<TDest>();
 
         public static bool EqualsIgnoreCase(this string text, string other) => string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
 
@@ -37,9 +34,7 @@ namespace Obsalin
             }
         }
 
-        public static Task EnsureCoreWebView2InitializationApplyed(this WebView view) => view.EnsureCoreWebView2Async();
-
-        public static Task WaitDocument(this WebView view) => view.EnsureCoreWebView2InitializationApplyed();
+        public static Task WaitDocument(this WebView view) => view.EnsureCoreWebView2Async();
 
         public static Task<WebView2DevToolsContext> GetDocument(this WebView view) => view.CoreWebView2.CreateDevToolsContextAsync();
 

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AngleSharp.Html.Parser;
+using Mapster;
 using Obsalin.SyviTia;
 using Sunny.UI;
 using WebView2.DevTools.Dom;
@@ -176,7 +177,7 @@ namespace Obsalin
         {
             ClearCache();
             AddLog("Browser clear cache completed.");
-            await Browser.WebView.EnsureCoreWebView2InitializationApplyed();
+            await Browser.WebView.EnsureCoreWebView2Async();
             TalnoraApi.Load(Browser);
         }
 
@@ -442,7 +443,7 @@ namespace Obsalin
                                     model.Keyword
                                 );
                             var AnyData = lp.AnyData();
-                            var lstM = lp.Select(s => s.Mapster<TROSPECTCustomer, TROSPECT_CUSTOMER>()).ToList();
+                            var lstM = lp.Select(s => s.Adapt<TROSPECT_CUSTOMER>()).ToList();
                             if (AnyData)
                             {
                                 await Service.InsertMultiple(lstM);
