@@ -18,51 +18,51 @@ namespace Obsalin
             try
             {
                 currLine = 1;
-                if (string.IsNullOrEmpty(((Control)SaveToList).Text))
+                if (string.IsNullOrEmpty(SaveToList.Text))
                 {
-                    ((UIPage)this).ShowWarningDialog(Sunny.UI.BaseConfig<FormTranslation>.Current.SelectListBeforeStart, false);
+                    ShowWarningDialog(BaseConfig<FormTranslation>.Current.SelectListBeforeStart, false);
                     return;
                 }
                 currLine = 2;
-                ((Control)BtnProses).Enabled = false;
+                BtnProses.Enabled = false;
                 currLine = 3;
-                Session.Category = ((Control)Category).Text;
-                Session.TargetLimit = Convert.ToInt32(((Control)LimitResults).Text);
+                Session.Category = Category.Text;
+                Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
                 Session.IsDebug = IsDebug.Checked;
                 Session.IsLoadImage = IsLoadImages.Checked;
                 currLine = 4;
                 Session.LastProcess = Module1.SERT("Ｑ６＃０６Ｑ！０＃２＇", 1580138338);
-                AddLog(Sunny.UI.BaseConfig<FormTranslation>.Current.Starting, Module1.SERT("鏺鏝鏕鏜", 1996526515), true);
-                if (q.AccountTextSite == null) q.AccountTextSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 81281741), (IEnumerable<Type>)null, typeof(FrmSyviTia), new CSharpArgumentInfo[3]
-                { CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, (string)null),
-                  CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, (string)null),
-                  CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, (string)null) }));
-                q.AccountTextSite.Target((CallSite)q.AccountTextSite, (object)FrmMenu, Account, Module1.SERT("\uF31B", 524153643));
+                AddLog(BaseConfig<FormTranslation>.Current.Starting, Module1.SERT("鏺鏝鏕鏜", 1996526515), true);
+                if (q.AccountTextSite == null) q.AccountTextSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 81281741), null, typeof(FrmSyviTia), new CSharpArgumentInfo[3]
+                { CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, null),
+                  CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, null),
+                  CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, null) }));
+                q.AccountTextSite.Target(q.AccountTextSite, (object)FrmMenu, Account, Module1.SERT("\uF31B", 524153643));
                 Log.ClearData();
                 Result.ClearData();
                 Session.Targets.Clear();
                 if (LimitResults.Text == Module1.SERT("㦂", 2134391218))
                     LimitResults.Text = Module1.SERT("싃싂", 685425394);
                 Session.SearchKeyword = "";
-                Session.Category = ((Control)Category).Text;
-                Session.TargetLimit = Convert.ToInt32(((Control)LimitResults).Text);
+                Session.Category = Category.Text;
+                Session.TargetLimit = Convert.ToInt32(LimitResults.Text);
                 Session.ListIds = TreeviewHelper.Descendants(SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Name).ToList();
                 Session.ListIdsStr = TreeviewHelper.Descendants(SaveToList.Nodes).Where(n => n.Checked).Select(n => n.Text).ToList();
                 Session.IsDebug = IsDebug.Checked;
-                ((Control)Category).Enabled = false;
-                ((Control)LimitResults).Enabled = false;
-                ((Control)SaveToList).Enabled = false;
-                ((Control)BtnAddList).Enabled = false;
-                ((Control)BtnRefreshList).Enabled = false;
-                ((Control)BtnOtherOptions).Enabled = false;
-                ((Control)BtnActions).Enabled = false;
-                ((Control)Progres).Visible = false;
-                ((Control)BtnExportToExcel).Visible = Result.Datas.Count > 0;
+                Category.Enabled = false;
+                LimitResults.Enabled = false;
+                SaveToList.Enabled = false;
+                BtnAddList.Enabled = false;
+                BtnRefreshList.Enabled = false;
+                BtnOtherOptions.Enabled = false;
+                BtnActions.Enabled = false;
+                Progres.Visible = false;
+                BtnExportToExcel.Visible = Result.Datas.Count > 0;
                 Session.Page = 1;
                 Session.ScrollKe = 1;
                 Session.IsProcessing = true;
                 Session.IsStopScroll = false;
-                ((Control)BtnProses).Text = Sunny.UI.BaseConfig<FormTranslation>.Current.Stop;
+                BtnProses.Text = BaseConfig<FormTranslation>.Current.Stop;
                 Session.JmlInsert = 0;
                 Session.JmlUpdate = 0;
                 Session.JmlIgnored = 0;
@@ -76,7 +76,7 @@ namespace Obsalin
             }
             catch (Exception ex)
             {
-                AddLog(string.Format(Module1.SERT("", 1958758770), (object)currLine, (object)ex.Message), Module1.SERT("蝷蝀蝀蝝蝀", 391022386), true);
+                AddLog(string.Format(Module1.SERT("", 1958758770), currLine, ex.Message), Module1.SERT("蝷蝀蝀蝝蝀", 391022386), true);
                 StopScrape();
             }
         }
@@ -99,7 +99,7 @@ namespace Obsalin
             }
             catch (Exception ex)
             {
-                AddLog(string.Format(Module1.SERT("", 317864871), (object)currLine, (object)ex.Message), Module1.SERT("ㅜㅻㅳㅺ", 672477461), true);
+                AddLog(string.Format(Module1.SERT("", 317864871), currLine, ex.Message), Module1.SERT("ㅜㅻㅳㅺ", 672477461), true);
             }
         }
     }

@@ -338,21 +338,19 @@ namespace Obsalin
             try
             {
                 num = 1;
-                var str = string.Concat(new[]
-                {
-                    App.PathSessions,
-                    this.Account.Code,
-                    "\uDEA9",
-                    Account.Id,
-                    "狭"
-                });
                 var categoryId = GetCategoryId(Session.Category);
-                var str2 = UrlUtama + "닦" + categoryId;
                 var browserConfig = new ObsalinBrowserConfig
                 {
                     IsDefaultImageDetection = true,
-                    SessionFolder = str,
-                    OpeningUrl = str2,
+                    SessionFolder = string.Concat(new[]
+                    {
+                        App.PathSessions,
+                        Account.Code,
+                        "\uDEA9",
+                        Account.Id,
+                        "狭"
+                    }),
+                    OpeningUrl = UrlUtama + "닦" + categoryId,
                     AutoInitBrowser = false,
                     AutoInitDriver = false,
                     AutoOpenDevTools = false,
@@ -394,7 +392,7 @@ namespace Obsalin
 
             await SaveAccessKey();
 
-            Invoke(new System.Action(() =>
+            Invoke(new Action(() =>
             {
                 BtnOtherOptions.Enabled = false;
                 BtnProses.Text = BaseConfig<FormTranslation>.Current.BtnProsesText_Stop;
@@ -442,9 +440,8 @@ namespace Obsalin
                                     model.JenisProspect,
                                     model.Keyword
                                 );
-                            var AnyData = lp.AnyData();
                             var lstM = lp.Select(s => s.Adapt<TROSPECT_CUSTOMER>()).ToList();
-                            if (AnyData)
+                            if (lp.AnyData())
                             {
                                 await Service.InsertMultiple(lstM);
                                 await Service.SetModel(lstM);
@@ -480,7 +477,7 @@ namespace Obsalin
 
         private void StopScrape()
         {
-            Invoke(new System.Action(ResetControlStates));
+            Invoke(new Action(ResetControlStates));
         }
 
         #endregion
@@ -596,12 +593,12 @@ namespace Obsalin
             Session.ToolId = ToolId;
             Session.Account = Account.Code;
             Session.ToolCode = ToolCode;
-            Session.ToolName = Sunny.UI.BaseConfig<FormTranslation>.Current.ToolName;
+            Session.ToolName = BaseConfig<FormTranslation>.Current.ToolName;
 
             Progres.Value = 0;
 
             LblCategory.Text = Session.Category;
-            LblLimitResults.Text = $"Limit";
+            LblLimitResults.Text = "Limit";
 
             if(Browser != null)
             {
@@ -615,13 +612,13 @@ namespace Obsalin
 
             if (Session.IsContinue)
             {
-                LblData.Text = $"0 (MyObsaLin)";
+                LblData.Text = "0 (MyObsaLin)";
                 Browser.Cfg.OpeningUrl = Session.OpenedAt;
                 AddLog("Melanjutkan sesi terakhir kali.");
             }
             else
             {
-                LblData.Text = $"0 (MyObsaLin)";
+                LblData.Text = "0 (MyObsaLin)";
                 Session.LoadSetting();
             }
 
@@ -676,7 +673,7 @@ namespace Obsalin
                 Form = this,
                 inSecond = inSecond
             };
-            Invoke(new System.Action(state.ShowWaiting2));
+            Invoke(new Action(state.ShowWaiting2));
         }
 
         public void AddLog(string Message, string Category = "Info", bool AddToDebug = true)

@@ -150,7 +150,7 @@ namespace Obsalin
 
         public void TranslateForm()
         {
-            var trans = Sunny.UI.BaseConfig<CT>.Current;
+            var trans = BaseConfig<CT>.Current;
 
             this.Text = trans.Options;
             this.TabOptions.Text = trans.Options;
@@ -205,7 +205,7 @@ namespace Obsalin
                 App.Debug("Step:" + step + ex.Message, "FilterPhoneInitial_TextChanged");
             }
 
-            FilterPhoneInitialInfo.Text = s + "/z" + Sunny.UI.BaseConfig<CT>.Current.PhoneInitial;
+            FilterPhoneInitialInfo.Text = s + "/z" + BaseConfig<CT>.Current.PhoneInitial;
         }
 
         protected override void Dispose(bool disposing)
