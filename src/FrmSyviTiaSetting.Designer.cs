@@ -27,17 +27,17 @@ namespace Obsalin
             this.LblInterval = new UILabel { Location = new Point(10, 240), Size = new Size(300, 23) };
             this.LblIntervalList = new UILabel { Location = new Point(10, 268), Size = new Size(110, 23) };
             this.IntervalListMin = new UITextBox { Location = new Point(130, 266), Size = new Size(50, 23) };
-            this.uiLabel11 = new UILabel { Location = new Point(185, 268), Size = new Size(15, 23), Text = "-" };
+            this.LblIntervalListTo = new UILabel { Location = new Point(185, 268), Size = new Size(15, 23), Text = "-" };
             this.IntervalListMax = new UITextBox { Location = new Point(205, 266), Size = new Size(50, 23) };
             this.LblSecond1 = new UILabel { Location = new Point(260, 268), Size = new Size(80, 23) };
             this.LblIntervalNextPage = new UILabel { Location = new Point(10, 296), Size = new Size(110, 23) };
             this.IntervalNextPageMin = new UITextBox { Location = new Point(130, 294), Size = new Size(50, 23) };
-            this.uiLabel7 = new UILabel { Location = new Point(185, 296), Size = new Size(15, 23), Text = "-" };
+            this.LblIntervalNextPageTo = new UILabel { Location = new Point(185, 296), Size = new Size(15, 23), Text = "-" };
             this.IntervalNextPageMax = new UITextBox { Location = new Point(205, 294), Size = new Size(50, 23) };
             this.LblSecond2 = new UILabel { Location = new Point(260, 296), Size = new Size(80, 23) };
             this.LblIntervalDetail = new UILabel { Location = new Point(10, 324), Size = new Size(110, 23) };
             this.IntervalDetailMin = new UITextBox { Location = new Point(130, 322), Size = new Size(50, 23) };
-            this.uiLabel1 = new UILabel { Location = new Point(185, 324), Size = new Size(15, 23), Text = "-" };
+            this.LblIntervalDetailTo = new UILabel { Location = new Point(185, 324), Size = new Size(15, 23), Text = "-" };
             this.IntervalDetailMax = new UITextBox { Location = new Point(205, 322), Size = new Size(50, 23) };
             this.LblSecond3 = new UILabel { Location = new Point(260, 324), Size = new Size(80, 23) };
             this.BtnReset = new UISymbolButton { Location = new Point(10, 358), Size = new Size(160, 30) };
@@ -49,9 +49,9 @@ namespace Obsalin
             {
                 this.LblLogin, this.LblUsername, this.Username, this.LblPassword, this.Password, this.LblOptions, this.IsSaveOnlyHasPhone,
                 this.LblPhoneFormat, this.PhoneFormat, this.LblFilterPhoneInitial, this.FilterPhoneInitial, this.FilterPhoneInitialInfo,
-                this.LblInterval, this.LblIntervalList, this.IntervalListMin, this.uiLabel11, this.IntervalListMax, this.LblSecond1,
-                this.LblIntervalNextPage, this.IntervalNextPageMin, this.uiLabel7, this.IntervalNextPageMax, this.LblSecond2,
-                this.LblIntervalDetail, this.IntervalDetailMin, this.uiLabel1, this.IntervalDetailMax, this.LblSecond3, this.BtnReset
+                this.LblInterval, this.LblIntervalList, this.IntervalListMin, this.LblIntervalListTo, this.IntervalListMax, this.LblSecond1,
+                this.LblIntervalNextPage, this.IntervalNextPageMin, this.LblIntervalNextPageTo, this.IntervalNextPageMax, this.LblSecond2,
+                this.LblIntervalDetail, this.IntervalDetailMin, this.LblIntervalDetailTo, this.IntervalDetailMax, this.LblSecond3, this.BtnReset
             });
             this.TabFilters.Controls.AddRange(new Control[] { this.FilterUrls, this.LblFilterUrls });
             this.Tab1.TabPages.AddRange(new[] { this.TabOptions, this.TabFilters });
@@ -60,7 +60,7 @@ namespace Obsalin
             this.ClientSize = new Size(460, 480);
             this.StartPosition = FormStartPosition.CenterParent;
 
-            this.Load += this.FrmInstagramSetting_Load;
+            this.Load += this.FrmSyviTiaSetting_Load;
             this.PhoneFormat.SelectedIndexChanged += this.PhoneFormat_SelectedIndexChanged;
             this.FilterPhoneInitial.TextChanged += this.FilterPhoneInitial_TextChanged;
             this.IsSaveOnlyHasPhone.CheckedChanged += this.IsSaveOnlyHasPhone_CheckedChanged;
