@@ -64,11 +64,11 @@ namespace Obsalin
 
                         lastProcess = 6;
                         string userLink = "";
-                        var t = await Driver.WaitForXPathAsync(Module1.SERT("哥只是要做一名程序员", 413250015));
-                        if (t != null)
+                        var userLinkElement = await Driver.WaitForXPathAsync(Module1.SERT("哥只是要做一名程序员", 413250015));
+                        if (userLinkElement != null)
                         {
-                            await t.ScrollIntoViewIfNeededAsync();
-                            userLink = await t.EvaluateFunctionAsync<string>(Module1.SERT("本是同根生相煎何太急", 1622787010), t);
+                            await userLinkElement.ScrollIntoViewIfNeededAsync();
+                            userLink = await userLinkElement.EvaluateFunctionAsync<string>(Module1.SERT("本是同根生相煎何太急", 1622787010), userLinkElement);
                         }
 
                         lastProcess = 8;
@@ -159,11 +159,11 @@ namespace Obsalin
                         e = await Driver.FindElementSafe(Module1.SERT("有一天电套子的情热来临，", 1738601289), true);
                         if (e != null)
                         {
-                            var statusnMap = await e.EvaluateFunctionAsync<string>(Module1.SERT("一打开虚拟机就报错吗多线程的交叉编译生成一库动态库", 1458943887), e);
-                            statusnMap = statusnMap.Split(Module1.SERT("㛩", 1434990292), StringSplitOptions.None).LastOrDefault();
+                            var location = await e.EvaluateFunctionAsync<string>(Module1.SERT("一打开虚拟机就报错吗多线程的交叉编译生成一库动态库", 1458943887), e);
+                            location = location.Split(Module1.SERT("㛩", 1434990292), StringSplitOptions.None).LastOrDefault();
 
-                            data.Longitude = statusnMap.Split(Module1.SERT("戁", 1596875309), StringSplitOptions.None).FirstOrDefault();
-                            data.Latitude = statusnMap.Split(Module1.SERT("紐", 581991740), StringSplitOptions.None).LastOrDefault();
+                            data.Longitude = location.Split(Module1.SERT("戁", 1596875309), StringSplitOptions.None).FirstOrDefault();
+                            data.Latitude = location.Split(Module1.SERT("紐", 581991740), StringSplitOptions.None).LastOrDefault();
                         }
 
                         lastProcess = 19;

@@ -10,7 +10,6 @@ using Microsoft.Web.WebView2.Core;
 using Newtonsoft.Json.Linq;
 using Obsalin.SyviTia;
 using Sunny.UI;
-using WebView = Microsoft.Web.WebView2.WinForms.WebView2;
 
 namespace Obsalin
 {
@@ -20,11 +19,8 @@ namespace Obsalin
         private dynamic btn;
         private bool loading;
 
-        private WebView Source => Browser.WebView;
-        private WebView webView => Browser.WebView;
-
         /// <summary>The listings already in the results, by the last path segment of their address.</summary>
-        private Dictionary<string, Lead> fileRows
+        private Dictionary<string, Lead> SavedListings
         {
             get
             {
@@ -38,7 +34,7 @@ namespace Obsalin
             public string inline { get; set; }
         }
 
-        private static class q
+        private static class CallSites
         {
             public static CallSite<Action<CallSite, object, Account, string>> AccountTextSite;
         }
@@ -48,7 +44,7 @@ namespace Obsalin
             public FrmSyviTia Form;
             public int inSecond;
 
-            public void ShowWaiting2()
+            public void Show()
             {
                 Form.Waiting.Visible = true;
                 Form.TimerWaiting.Interval = Math.Max(1, inSecond * 1000);
@@ -56,12 +52,12 @@ namespace Obsalin
             }
         }
 
-        private Task<string> getContent(string url) => TalnoraApi.GetString(Browser, url);
+        private Task<string> GetContent(string url) => TalnoraApi.GetString(Browser, url);
 
-        private Lead map(JToken json) => json.ToObject<Lead>();
+        private Lead ToLead(JToken json) => json.ToObject<Lead>();
 
         /// <summary>Keeps the item's download in a file of the data folder and gives the file's path.</summary>
-        private string getFile(string content)
+        private string SaveDownload(string content)
         {
             var path = Path.Combine(Directory.CreateDirectory(Path.Combine(App.DataFolder, "files")).FullName, Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(path, content);
@@ -70,7 +66,7 @@ namespace Obsalin
 
         private void SaveRow(Lead row) => Result.AddData(row);
 
-        private void UpDateRes() => Invoke(new Action(() => LblData.Text = $"{Result.Datas.Count} (MyObsaLin)"));
+        private void UpdateDataCount() => Invoke(new Action(() => LblData.Text = $"{Result.Datas.Count} (MyObsaLin)"));
 
         private void ClearCache() => Browser.WebView.CoreWebView2?.CookieManager.DeleteAllCookies();
 

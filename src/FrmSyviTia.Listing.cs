@@ -43,7 +43,7 @@ namespace Obsalin
 		{
 			for (var i = 1; i < 15; i++)
 			{
-				var list = Source.MySelect("ul.mtb-ul>li");
+				var list = Browser.WebView.MySelect("ul.mtb-ul>li");
 				// Stops scrolling once the item count is a non-zero multiple of 12, e.g. 24 items
 				// stops but 13 keeps scrolling; after 14 passes it gives up.
 				if (list.Length != 0 && list.Length % 12 == 0)
@@ -51,7 +51,7 @@ namespace Obsalin
 					break;
 				}
 				//节点定位到底部
-				Source.ExecuteScriptAsync("document.scrollingElement.scrollTop = document.scrollingElement.scrollHeight");
+				Browser.WebView.ExecuteScriptAsync("document.scrollingElement.scrollTop = document.scrollingElement.scrollHeight");
 
 				await Task.Delay(500);
 
@@ -61,13 +61,13 @@ namespace Obsalin
 		}
 		async public Task<List<HtmlElement>> GetList()
 		{
-			await webView.WaitDocument();
+			await Browser.WebView.WaitDocument();
 			HtmlElement[] items;
 			while (true)
 			{
 				try
 				{
-					items = (await webView.GetDocument()).MySelect("ul.mtb-ul>li");
+					items = (await Browser.WebView.GetDocument()).MySelect("ul.mtb-ul>li");
 					if (items.Length == 0)
 					{
 						// An empty list is queried again after 3 seconds, as after an exception.
@@ -102,14 +102,14 @@ namespace Obsalin
 				});
 				// Listings already saved, keyed by the last path segment of their link, are
 				// skipped but still advance the progress counter.
-				if (fileRows.TryGetValue(Path.GetFileName(x.GetA().Href), out _))
+				if (SavedListings.TryGetValue(Path.GetFileName(x.GetA().Href), out _))
 
 				{
 					toolStripStatusLabel1.Text = "正在采集第 " + ++i + " 页";
 					continue;
 				}
 
-				string data = await getContent(x.GetA().Href);
+				string data = await GetContent(x.GetA().Href);
 				JToken json = data.ToJson();
 				if (json == null)
 				{
@@ -127,7 +127,7 @@ namespace Obsalin
 					});
 					await Task.Delay(300);
 
-					data = await getContent(x.GetA().Href);
+					data = await GetContent(x.GetA().Href);
 					json = data.ToJson();
 					if ((json?["t7"]?.Count() ?? 0) < 5)
 					{
@@ -135,24 +135,24 @@ namespace Obsalin
 					}
 				}
 
-				var download = await getContent(x.MySelect("i.favorite-icon")[0].GetAttribute("data-url"));
+				var download = await GetContent(x.MySelect("i.favorite-icon")[0].GetAttribute("data-url"));
 
 
 				// Replaces json, so every t7 check must come before this line.
 				json = json["t7"]["ListingDetailItem"];
 
-				var row = map(json);
+				var row = ToLead(json);
 				row.OrgId = row.AgentId + "";
 				row.RowUrl = row.Url;
 
 				toolStripStatusLabel1.Text = "正在采集第 " + ++i + " 页";
 
-				row.attach = getFile(download);
+				row.attach = SaveDownload(download);
 
 
 				SaveRow(row);
 
-				UpDateRes();
+				UpdateDataCount();
 			}
 			btn?.Reset();
 		}

@@ -33,11 +33,11 @@ namespace Obsalin
                 currLine = 4;
                 Session.LastProcess = Module1.SERT("Ｑ６＃０６Ｑ！０＃２＇", 1580138338);
                 AddLog(BaseConfig<FormTranslation>.Current.Starting, Module1.SERT("鏺鏝鏕鏜", 1996526515), true);
-                if (q.AccountTextSite == null) q.AccountTextSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 81281741), null, typeof(FrmSyviTia), new CSharpArgumentInfo[3]
+                if (CallSites.AccountTextSite == null) CallSites.AccountTextSite = CallSite<Action<CallSite, object, Account, string>>.Create(Binder.InvokeMember(CSharpBinderFlags.ResultDiscarded, Module1.SERT("", 81281741), null, typeof(FrmSyviTia), new CSharpArgumentInfo[3]
                 { CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.None, null),
                   CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType, null),
                   CSharpArgumentInfo.Create(CSharpArgumentInfoFlags.UseCompileTimeType | CSharpArgumentInfoFlags.Constant, null) }));
-                q.AccountTextSite.Target(q.AccountTextSite, (object)FrmMenu, Account, Module1.SERT("\uF31B", 524153643));
+                CallSites.AccountTextSite.Target(CallSites.AccountTextSite, (object)FrmMenu, Account, Module1.SERT("\uF31B", 524153643));
                 Log.ClearData();
                 Result.ClearData();
                 Session.Targets.Clear();

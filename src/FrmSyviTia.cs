@@ -334,10 +334,10 @@ namespace Obsalin
 
         private void SetupBrowser()
         {
-            var num = 0;
+            var step = 0;
             try
             {
-                num = 1;
+                step = 1;
                 var categoryId = GetCategoryId(Session.Category);
                 var browserConfig = new ObsalinBrowserConfig
                 {
@@ -359,19 +359,19 @@ namespace Obsalin
                     IsDebug = IsDebug.Checked
                 };
                 Browser = new AxBrowser(browserConfig);
-                num = 2;
+                step = 2;
 
                 Browser.BrowserInitiated += OnBrowserInitiated;
                 Browser.BrowserReady += OnBrowserReady;
                 Browser.DriverInitiated += OnDriverInitiated;
                 Browser.ResponseFiltered += OnResponseFiltered;
 
-                num = 3;
+                step = 3;
                 MainContainer.Panel1.Controls.Add(Browser.WebView);
             }
             catch (Exception exception)
             {
-                AddLog(string.Format("SetupBrowser[{0}]: {1}", num, exception.Message), "のすすいす", true);
+                AddLog(string.Format("SetupBrowser[{0}]: {1}", step, exception.Message), "のすすいす", true);
             }
         }
 
@@ -434,18 +434,18 @@ namespace Obsalin
                         if (!BaseConfig<FormTranslation>.Current.LstKeyword.IsListNullOrEmpty())
                         {
                             var model = BaseConfig<FormTranslation>.Current.LstKeyword.First();
-                            var lp = await TalnoraApi.GetDataProspect(
+                            var prospects = await TalnoraApi.GetDataProspect(
                                     Browser,
                                     model.Category,
                                     model.JenisProspect,
                                     model.Keyword
                                 );
-                            var lstM = lp.Select(s => s.Adapt<TROSPECT_CUSTOMER>()).ToList();
-                            if (lp.AnyData())
+                            var customers = prospects.Select(s => s.Adapt<TROSPECT_CUSTOMER>()).ToList();
+                            if (prospects.AnyData())
                             {
-                                await Service.InsertMultiple(lstM);
-                                await Service.SetModel(lstM);
-                                AddLog($"Mendapatkan {lp.Count} data.", "Gets");
+                                await Service.InsertMultiple(customers);
+                                await Service.SetModel(customers);
+                                AddLog($"Mendapatkan {prospects.Count} data.", "Gets");
                                 continue;
                             }
                             BaseConfig<FormTranslation>.Current.LstKeyword.RemoveAt(0);
@@ -524,8 +524,8 @@ namespace Obsalin
                     for (var i = 0; i < listKeyword.Count; i++)
                     {
                         var item = listKeyword[i];
-                        var strArray = BaseConfig<FormTranslation>.Current.LstGroupList.Where(s => $"{s.Name}다{s.MasterLabelId}".Equals($"{item[0]}다{item[1]}")).ToArray();
-                        if (strArray.Length == 0)
+                        var groups = BaseConfig<FormTranslation>.Current.LstGroupList.Where(s => $"{s.Name}다{s.MasterLabelId}".Equals($"{item[0]}다{item[1]}")).ToArray();
+                        if (groups.Length == 0)
                         {
                             var model = new TROSPECTGroupList
                             {
@@ -540,14 +540,14 @@ namespace Obsalin
                         }
 
                         var text = $"{item[1]}구{item[2]}";
-                        var num = 0;
+                        var imageIndex = 0;
                         if (item[0].EqualsIgnoreCase("All"))
                         {
                             text = "txt";
-                            num = 1;
+                            imageIndex = 1;
                         }
 
-                        lstNode.Add(new TreeNode(item[0], num, num + 1)
+                        lstNode.Add(new TreeNode(item[0], imageIndex, imageIndex + 1)
                         {
                             Name = text
                         });
@@ -673,7 +673,7 @@ namespace Obsalin
                 Form = this,
                 inSecond = inSecond
             };
-            Invoke(new Action(state.ShowWaiting2));
+            Invoke(new Action(state.Show));
         }
 
         public void AddLog(string Message, string Category = "Info", bool AddToDebug = true)
